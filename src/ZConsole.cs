@@ -1,0 +1,19 @@
+using UnityEngine;
+using TMPro;
+
+/** Static console that can write down messages to the player */
+public static class ZConsole
+{
+    /** Writes a message inside the UI console */
+    public static void Write(string message)
+    {
+        var bSG = GameObject.Find("BlackScreen").GetComponent<RectTransform>();
+
+        if (bSG.anchorMin.x < 0)
+        {
+            var ui = GameObject.Find("TextConsole");
+            ui.GetComponent<TextMeshProUGUI>().text = message;
+            ui.GetComponent<ZConsoleText>().Fade();
+        }
+    }
+}

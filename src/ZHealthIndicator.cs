@@ -1,0 +1,34 @@
+using System.Globalization;
+using TMPro;
+using UnityEngine;
+
+public class ZHealthIndicator : MonoBehaviour
+{
+    void OnEnable()
+    {
+        ZEventHolder.OnMaxHealthChanged += UpdateValue;
+        ZEventHolder.OnHealthChanged += UpdateValue;
+    }
+    void OnDisable()
+    {
+        ZEventHolder.OnMaxHealthChanged -= UpdateValue;
+        ZEventHolder.OnHealthChanged -= UpdateValue;
+    }
+
+    private void UpdateValue(float value)
+    {
+        TextMeshProUGUI _text = GetComponent<TextMeshProUGUI>();
+
+        string health = ZRunManager.Health.ToString("F1", CultureInfo.InvariantCulture);
+        string _maxHealth = ZRunManager.MaxHealth.ToString("F1", CultureInfo.InvariantCulture);
+
+        if (ZMetaManager.Tutorial_Phase == ZMetaManager.TutorialPhase.Finished)
+        {
+            _text.text = $"{health}/{_maxHealth}";
+        }
+        else
+        {
+            _text.text = $"{health}/{_maxHealth}\n(здоровье)";
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ZRotation : MonoBehaviour
+{
+    public Vector3 rotation;
+}
