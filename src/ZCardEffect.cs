@@ -224,7 +224,7 @@ public class ZCardEffect : MonoBehaviour
 		if (theScriptHolderIsAPurchasedMagnet) {
 			theScriptHolderIsAPurchasedMagnet 	 = false;
 			
-            ZRunManager.IncreaseMult             (-ZRunManager.Mult);
+            ZRunManager.IncreaseMult             (-ZRunManager.Mult / 2);
 		}
 	}
     #endregion

@@ -101,14 +101,14 @@ public class ZRunManager : MonoBehaviour
             float diffBetweenOldAndNew = 0f;
             if (value < 0)
             {
-                if (health <= maxHealth - value)
+                if (health <= maxHealth + value)
                 {
                     needToIncreaseHealth = false;
                 }
-                else if (health > maxHealth - value)
+                else if (health > maxHealth + value)
                 {
                     needToIncreaseHealth = true;
-                    diffBetweenOldAndNew = 0f;
+                    diffBetweenOldAndNew = maxHealth + value - health;
                 }
             }
             else if (value > 0)
