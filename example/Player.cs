@@ -141,6 +141,12 @@ public sealed class Player
         TextMeshProUGUI egressTooltip = GameObject.Find("TextEgressTooltip").GetComponent<TextMeshProUGUI>();
         if (IsVisible(egressTooltip)) screen.AppendLine($"Подсказка: {egressTooltip.text}");
 
+        List<string> labels = new List<string>();
+        foreach (Transform label in GameObject.Find("Zone Names").transform)
+        {
+            labels.Add(label.GetChild(0).GetComponent<TextMeshProUGUI>().text);
+        }
+        screen.AppendLine("Надписи: " + string.Join(" | ", labels));
         screen.AppendLine($"{Zone.Deck.Name}: {Zone.Deck.GO.transform.childCount} карт рубашкой вверх");
         foreach (GameObject zone in new[] { Zone.HandBackUp.GO, Zone.HandFaceUp.GO, Zone.HandThirdSideUp.GO, Zone.ShopItems.GO,
                      Zone.ShopRooms.GO, Zone.YourItems.GO, Zone.FullDeck1.GO, Zone.FullDeck2.GO })
@@ -188,11 +194,11 @@ public sealed class Player
     private static string Point(Transform quad)
     {
         UnityEngine.Camera camera = UnityEngine.Camera.main;
-        for (float v = 0; v <= 0.45f; v += 0.15f)
+        for (int step = 0; step <= 3; step++)
         {
             foreach (float sign in new[] { 1f, -1f })
             {
-                Vector3 world = camera.WorldToScreenPoint(quad.TransformPoint(new Vector3(0, sign * v, 0)));
+                Vector3 world = camera.WorldToScreenPoint(quad.TransformPoint(new Vector3(0, sign * step * 0.15f, 0)));
                 Vector2 screen = new Vector2(Mathf.RoundToInt(world.x), Mathf.RoundToInt(world.y));
                 if (world.z <= 0 || screen.x < 0 || screen.y < 0 || screen.x > UnityEngine.Screen.width || screen.y > UnityEngine.Screen.height) continue;
                 if (Physics.Raycast(camera.ScreenPointToRay(screen), out RaycastHit hit, 10) && hit.transform == quad)

@@ -2,6 +2,7 @@ using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.InputSystem;
 using UnityEngine.UI;
 
 /** Unity's part of the start: makes the scene's objects with the game's components, named and wired as the scripts expect. */
@@ -15,6 +16,8 @@ public sealed class Scene
     {
         EngineHost.UnloadScene();
         UnityEngine.Random.InitState(seed);
+        Mouse.current = new Mouse();
+        Keyboard.current = new Keyboard();
 
         Scene scene = new Scene();
         GameObject root = new GameObject("Scene");
@@ -84,7 +87,7 @@ public sealed class Scene
         healthText.AddComponent<ZHealthIndicator>();
         GameObject budgetIcon = Image(canvas, "BudgetIcon");
         budgetIcon.GetComponent<Image>().sprite = Resources.Load<Sprite>("My/Sprites/Icons/CoinTheBudgetIcon");
-        GameObject budgetText = Text(canvas, "BudgetText", "0\n(монеты)");
+        GameObject budgetText = Text(canvas, "BudgetText", "1\n(монеты)");
         budgetText.AddComponent<ZBudgetIndicator>();
 
         GameObject consoleBG = Image(canvas, "ConsoleBG");

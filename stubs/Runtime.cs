@@ -116,8 +116,11 @@ namespace UnityEngine
         /** Unloads the scene: every behaviour gets OnDisable, so no static event keeps a subscriber. */
         public static void UnloadScene()
         {
-            foreach (MonoBehaviour b in behaviours.ToArray()) b.Deactivate();
-            foreach (GameObject go in objects) go.destroyed = true;
+            foreach (GameObject go in objects.ToArray())
+            {
+                foreach (Component c in go.components) RemoveComponent(c);
+                go.destroyed = true;
+            }
             objects.Clear();
             behaviours.Clear();
             colliders.Clear();
