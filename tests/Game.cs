@@ -15,10 +15,16 @@ public sealed class Game : IDisposable
     /** Starts the game for a player whose tutorial stands at the given phase, and lets it deal the first round. */
     public Game(ZMetaManager.TutorialPhase tutorial = ZMetaManager.TutorialPhase.Finished, int seed = 7)
     {
-        typeof(ZMetaManager).GetField("tutorialPhase", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, tutorial);
+        SetTutorial(tutorial);
         ZMetaManager.firstAppearance = false;
         Player = new Player(Scene.Load(seed));
         EngineHost.RunFor(3);
+    }
+
+    /** The player's tutorial progress, which the game keeps from one run to the next. */
+    public static void SetTutorial(ZMetaManager.TutorialPhase phase)
+    {
+        typeof(ZMetaManager).GetField("tutorialPhase", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, phase);
     }
 
     public string Screen => Player.Screen();
@@ -69,20 +75,31 @@ public sealed class Game : IDisposable
     {
         GameObject card = ZCardSpawner.SpawnACard(item, Zone.ShopItems.GO);
         ZRunManager.IncreaseBudget(card.GetComponent<ZCardInstance>().Price);
-        Do("scroll 1", "wait 1");
-        Click("ShopItems", item);
-        Click("ShopItems", item, "«КУПИТЬ»");
-        Do("scroll -1", "wait 1");
+        Leaning(() =>
+        {
+            Click("ShopItems", item);
+            Click("ShopItems", item, "«КУПИТЬ»");
+        });
         Assert.Equal(Zone.YourItems.GO.transform, card.transform.parent);
         return card;
     }
 
     public void Sell(string item)
     {
-        Do("scroll 1", "wait 1");
-        Click("YourItems", item);
-        Click("YourItems", item, "«ПРОДАТЬ»");
-        Do("scroll -1", "wait 1");
+        Leaning(() =>
+        {
+            Click("YourItems", item);
+            Click("YourItems", item, "«ПРОДАТЬ»");
+        });
+    }
+
+    /** Leans forward over the table for the clicks, unless the player already does, as in the shop. */
+    private void Leaning(Action clicks)
+    {
+        bool upright = Camera.main.GetComponent<ZCamera>().numberOfCurrentViewSpinHolder == 0;
+        if (upright) Do("scroll 1", "wait 1");
+        clicks();
+        if (upright) Do("scroll -1", "wait 1");
     }
 
     /** Ends the run the game's own way (the items go back to the pool, undoing their effects), then unloads the scene. */

@@ -104,7 +104,9 @@ public class JobTests
         Assert.Contains("Подсказка: Зажми ПКМ", game.Screen);
         Assert.Equal("Кнопки OpenTheDoor нет на экране", game.Do("press OpenTheDoor"));
 
-        game.Do("tap lmb", "down right", "wait 1", "tap left", "up right", "wait 2");
+        game.Do("tap lmb", "wait 1");
+        Assert.Contains("Egress (WaitingForShoot)", game.Screen);
+        game.Do("down right", "wait 1", "tap left", "up right", "wait 2");
         Assert.Contains("Egress (WaitingForOpening)", game.Screen);
         game.Do("press OpenTheDoor", "wait 2.5");
 
@@ -145,6 +147,9 @@ public class JobTests
         Assert.Contains("  Антидор, цена 0, лицо", screen);
         Assert.Contains("  Пэйджер, цена 1, лицо", screen);
         Assert.Contains("ShopRooms:\n  Сундук, цена 2, лицо", screen);
+        RectTransform priceLabel = (RectTransform)items.GetChild(2).GetChild(3).GetChild(1).GetChild(0).GetChild(0);
+        Assert.Equal(-3f, priceLabel.anchorMin.y);
+        Assert.Equal(1f, priceLabel.anchorMax.y);
     }
 
     [Fact]
