@@ -211,13 +211,7 @@ public class ZDealer : MonoBehaviour
     #region Shop
     private void FillTheShop()
     {
-        StopAllCoroutines();
-        isBusy = false;
-
-        MoveAllTheCards(Zone.Deck.GO, Zone.Bin.GO);
-        MoveAllTheCards(Zone.HandBackUp.GO, Zone.Bin.GO);
-        MoveAllTheCards(Zone.HandFaceUp.GO, Zone.Bin.GO);
-        MoveAllTheCards(Zone.HandThirdSideUp.GO, Zone.Bin.GO);
+        DiscardTheRound();
 
         while (!IsFull(Zone.ShopItems.GO))
         {
@@ -264,13 +258,7 @@ public class ZDealer : MonoBehaviour
 
     private void ClearTheTable()
     {
-        StopAllCoroutines();
-        isBusy = false;
-
-        MoveAllTheCards(Zone.Deck.GO, Zone.Bin.GO);
-        MoveAllTheCards(Zone.HandBackUp.GO, Zone.Bin.GO);
-        MoveAllTheCards(Zone.HandFaceUp.GO, Zone.Bin.GO);
-        MoveAllTheCards(Zone.HandThirdSideUp.GO, Zone.Bin.GO);
+        DiscardTheRound();
         MoveAllTheCards(Zone.FullDeck1.GO, Zone.Bin.GO);
         MoveAllTheCards(Zone.FullDeck2.GO, Zone.Bin.GO);
         MoveAllTheCards(Zone.ShopRooms.GO, Zone.Bin.GO);
@@ -278,6 +266,18 @@ public class ZDealer : MonoBehaviour
         MoveAllTheCards(Zone.YourItems.GO, Zone.Pool.GO);
 
         ZEventHolder.OnPlayerBlinded2?.Invoke();
+    }
+
+    /** Stops what the dealer does, and what is left of the deck and the hand goes to the bin. */
+    private void DiscardTheRound()
+    {
+        StopAllCoroutines();
+        isBusy = false;
+
+        MoveAllTheCards(Zone.Deck.GO, Zone.Bin.GO);
+        MoveAllTheCards(Zone.HandBackUp.GO, Zone.Bin.GO);
+        MoveAllTheCards(Zone.HandFaceUp.GO, Zone.Bin.GO);
+        MoveAllTheCards(Zone.HandThirdSideUp.GO, Zone.Bin.GO);
     }
 
     private void MoveAllTheCards(GameObject fromZone, GameObject toZone)

@@ -24,7 +24,6 @@ namespace UnityEngine
     {
         public Transform transform { get; internal set; }
         public float distance { get; internal set; }
-        public Vector3 point { get; internal set; }
     }
 
     public sealed class Camera : Behaviour
@@ -99,7 +98,7 @@ namespace UnityEngine
                 Vector3 offset = point - t.position;
                 if (MathF.Abs(Vector3.Dot(offset, right) / right.sqrMagnitude) > 0.5f ||
                     MathF.Abs(Vector3.Dot(offset, up) / up.sqrMagnitude) > 0.5f) continue;
-                nearest = new RaycastHit { transform = t, distance = distance, point = point };
+                nearest = new RaycastHit { transform = t, distance = distance };
             }
             return nearest;
         }

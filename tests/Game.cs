@@ -102,10 +102,13 @@ public sealed class Game : IDisposable
         if (upright) Do("scroll -1", "wait 1");
     }
 
-    /** Ends the run the game's own way (the items go back to the pool, undoing their effects), then unloads the scene. */
+    /** Ends the run the game's own way (the items go back to the pool, undoing their effects), unloads the scene,
+        and fails the test if a script threw while it played. */
     public void Dispose()
     {
         ZEventHolder.OnPlayerBlinded?.Invoke();
+        Exception[] errors = EngineHost.Errors.ToArray();
         EngineHost.UnloadScene();
+        Assert.Empty(errors);
     }
 }

@@ -70,6 +70,7 @@ public class JobTests
         game.Do("press OpenTheDoor", "wait 0.5", "press OpenTheChest", "wait 0.2");
 
         Assert.Contains("HandThirdSideUp:\n  ? [Сундук]", game.Screen);
+        Assert.DoesNotContain("OpenTheChest", game.Screen);
         game.Do("wait 0.3");
         Assert.Equal(2, ZRunManager.Budget);
         Assert.Contains("Консоль: Получена 1 монета", game.Screen);
