@@ -18,6 +18,7 @@ namespace DG.Tweening
         internal int loopsDone;
         internal bool started;
         internal bool eased = true;
+        internal bool killed;
         internal Action begin;
         internal Action<float> apply;
     }
@@ -30,7 +31,7 @@ namespace DG.Tweening
 
         public static void SetTweensCapacity(int tweenersCapacity, int sequencesCapacity) { }
 
-        public static bool IsTweening(object targetOrId) => tweens.Exists(t => t.target == targetOrId);
+        public static bool IsTweening(object targetOrId) => tweens.Exists(t => !t.killed && t.target == targetOrId);
 
         internal static Tweener Add(object target, float duration, Action begin, Action<float> apply)
         {
@@ -43,10 +44,10 @@ namespace DG.Tweening
         {
             foreach (Tween t in tweens.ToArray())
             {
-                if (!tweens.Contains(t)) continue;
+                if (t.killed) continue;
                 if (((UnityEngine.Object)t.target).destroyed)
                 {
-                    tweens.Remove(t);
+                    t.killed = true;
                     continue;
                 }
                 if (!t.started)
@@ -68,22 +69,23 @@ namespace DG.Tweening
                 float progress = t.elapsed / t.duration;
                 t.apply(t.eased ? progress * (2f - progress) : progress);
             }
+            tweens.RemoveAll(t => t.killed);
         }
 
         private static void Complete(Tween t)
         {
-            tweens.Remove(t);
+            t.killed = true;
             if (!t.started) t.begin();
             t.apply(1f);
         }
 
         internal static int Kill(object target, bool complete)
         {
-            List<Tween> killed = tweens.FindAll(t => t.target == target);
+            List<Tween> killed = tweens.FindAll(t => !t.killed && t.target == target);
             foreach (Tween t in killed)
             {
                 if (complete) Complete(t);
-                else tweens.Remove(t);
+                else t.killed = true;
             }
             return killed.Count;
         }
