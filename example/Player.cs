@@ -147,7 +147,7 @@ public sealed class Player
             labels.Add(label.GetChild(0).GetComponent<TextMeshProUGUI>().text);
         }
         screen.AppendLine("Надписи: " + string.Join(" | ", labels));
-        screen.AppendLine($"{Zone.Deck.Name}: {Zone.Deck.GO.transform.childCount} карт рубашкой вверх");
+        screen.AppendLine($"{Zone.Deck.Name}: {Zone.Deck.GO.transform.childCount}, рубашкой вверх");
         foreach (GameObject zone in new[] { Zone.HandBackUp.GO, Zone.HandFaceUp.GO, Zone.HandThirdSideUp.GO, Zone.ShopItems.GO,
                      Zone.ShopRooms.GO, Zone.YourItems.GO, Zone.FullDeck1.GO, Zone.FullDeck2.GO })
         {

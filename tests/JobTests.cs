@@ -12,7 +12,7 @@ public class JobTests
         string screen = game.Screen;
         Assert.Contains("Здоровье: 100.0/100.0 (здоровье) | Монеты: 1 (монеты)", screen);
         Assert.Contains("Кнопки: OpenTheDoor «Открыть», LeaveTheDoor «Пройти мимо (ПКМ)», BackToTheShop «Пойти в магазин»\n", screen);
-        Assert.Contains("Deck: 5 карт рубашкой вверх\nHandBackUp:\n  рубашка\n", screen);
+        Assert.Contains("Deck: 5, рубашкой вверх\nHandBackUp:\n  рубашка\n", screen);
         Assert.DoesNotContain("Чёрный экран", screen);
         Assert.Equal("Egress", Zone.Deck.GO.transform.GetChild(4).name);
     }
@@ -308,7 +308,7 @@ public class JobTests
         Assert.Contains("Здоровье: 100.0/100.0 | Монеты: 1", screen);
         Assert.Equal(5, ZRunDeckManager.Cards.Count);
         Assert.Equal(0, ZRunManager.NumberOfPassedRounds);
-        Assert.Contains("Deck: 5 карт рубашкой вверх\nHandBackUp:\n  рубашка\n", screen);
+        Assert.Contains("Deck: 5, рубашкой вверх\nHandBackUp:\n  рубашка\n", screen);
     }
 
     [Fact]
