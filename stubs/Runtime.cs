@@ -20,7 +20,6 @@ namespace UnityEngine
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal double resumeTime;
         internal int resumeFrame;
-        internal Coroutine awaited;
         internal bool finished;
     }
 
@@ -100,7 +99,7 @@ namespace UnityEngine
             {
                 if (c.finished) continue;
                 if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) Stop(c);
-                else if (Time.frameCount >= c.resumeFrame && Time.now >= c.resumeTime - 1e-4 && (c.awaited == null || c.awaited.finished)) Step(c);
+                else if (Time.frameCount >= c.resumeFrame && Time.now >= c.resumeTime - 1e-4) Step(c);
             }
             DG.Tweening.DOTween.Update(FrameStep);
             DestroyScheduled();
@@ -238,7 +237,6 @@ namespace UnityEngine
 
         private static void Step(Coroutine c)
         {
-            c.awaited = null;
             while (!c.finished)
             {
                 IEnumerator top = c.stack.Peek();
@@ -265,11 +263,6 @@ namespace UnityEngine
                     case IEnumerator nested:
                         c.stack.Push(nested);
                         continue;
-                    case Coroutine awaited when awaited.finished:
-                        continue;
-                    case Coroutine awaited:
-                        c.awaited = awaited;
-                        break;
                     case WaitForSeconds wait:
                         c.resumeTime = Time.now + wait.seconds;
                         break;
