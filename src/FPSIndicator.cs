@@ -27,7 +27,7 @@ public class FPSIndicator : MonoBehaviour
             int frameRate = Mathf.RoundToInt(frameCount / timeElapsed);
             fpsText.text = $"{frameRate} FPS";
 
-            timeElapsed -= pollingTime;
+            timeElapsed = 0f;
             frameCount = 0;
         }
     }

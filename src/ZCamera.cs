@@ -90,7 +90,7 @@ public class ZCamera : MonoBehaviour
                 moveForwardButton.GetComponent<ZButton>().ForceShow();
                 ZMetaManager.firstAppearance = true;
             }
-            else if (ZMetaManager.firstAppearance)
+            if (ZMetaManager.firstAppearance)
             {
                 moveBackButton.GetComponent<ZButton>().ForceShow();
             }

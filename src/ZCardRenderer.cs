@@ -51,7 +51,7 @@ public class ZCardRenderer : MonoBehaviour
             frameSprite = Resources.Load<Sprite>("My/Sprites/RoomFrame");
             labelSprite = Resources.Load<Sprite>("My/Sprites/RoomLabel");
             backSprite = Resources.Load<Sprite>("My/Sprites/Back");
-            sortingOrder = stardogSortingOrder;
+            sortingOrder = roomSortingOrder;
         } else {
             cardName = cardData.shopName;
             art = cardData.illustration;

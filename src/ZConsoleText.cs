@@ -84,22 +84,23 @@ public class ZConsoleText : MonoBehaviour
         }
 
         int number = System.Math.Abs(value);
-        if (number == 1)
+        int lastDigit = number % 100 >= 11 && number % 100 <= 14 ? 0 : number % 10;
+        if (lastDigit == 1)
         {
             sing = sing + "а ";
         }
-        if (number != 1)
+        if (lastDigit != 1)
         {
             sing = sing + "о ";
         }
 
         sing = sing + number.ToString() + " монет";
 
-        if (number == 1)
+        if (lastDigit == 1)
         {
             sing = sing + "а";
         }
-        else if (number == 2 || number == 3 || number == 4)
+        else if (lastDigit == 2 || lastDigit == 3 || lastDigit == 4)
         {
             sing = sing + "ы";
         }

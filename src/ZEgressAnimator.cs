@@ -424,7 +424,8 @@ public class ZEgressAnimator : MonoBehaviour
         rectTransform.anchorMin = endMin;
         rectTransform.anchorMax = endMax;
 
-        shotgunAnimation = null;
+        if (shotgunIsShown)
+            shotgunAnimation = null;
     }
 
     void PutOutTheDog()

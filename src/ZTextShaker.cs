@@ -9,7 +9,7 @@ public class ZTextShaker : MonoBehaviour
     [SerializeField] private int vibrato = 10;
     [SerializeField] private float randomness = 90;
 
-    private void Start()
+    private void OnEnable()
     {
         transform.DOShakePosition(
             duration: duration,
