@@ -5,22 +5,22 @@ public class ZAntidoteWaiter : MonoBehaviour
 {
     private void OnEnable()
     {
-        ZEventHolder.OnLethalDamageReceived += ActivateObject;
+        ZEventHolder.OnLethalDamageReceived += WaitForAntidote;
     }
 
     private void OnDisable()
     {
-        ZEventHolder.OnLethalDamageReceived -= ActivateObject;
+        ZEventHolder.OnLethalDamageReceived -= WaitForAntidote;
     }
 
-    void ActivateObject()
+    void WaitForAntidote()
     {
-        Coroutine pauseRef = StartCoroutine(EnableObject());
+        Coroutine blinding = StartCoroutine(BlindThePlayer());
 
-        ZEventHolder.OnPlayerPoisoned?.Invoke(pauseRef);
+        ZEventHolder.OnPlayerPoisoned?.Invoke(blinding);
     }
 
-    private IEnumerator EnableObject()
+    private IEnumerator BlindThePlayer()
     {
         yield return new WaitForSeconds(1.0f);
 

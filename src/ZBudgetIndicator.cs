@@ -16,11 +16,11 @@ public class ZBudgetIndicator : MonoBehaviour
     void UpdateValue(int value)
     {
         Debug.Log(ZMetaManager.Tutorial_Phase);
-        TextMeshProUGUI tTMP = GetComponent<TextMeshProUGUI>();
+        TextMeshProUGUI text = GetComponent<TextMeshProUGUI>();
 
         if (ZMetaManager.Tutorial_Phase == ZMetaManager.TutorialPhase.Finished)
-            tTMP.text = $"{ZRunManager.Budget}";
+            text.text = $"{ZRunManager.Budget}";
         else
-            tTMP.text = $"{ZRunManager.Budget}\n(монеты)";
+            text.text = $"{ZRunManager.Budget}\n(монеты)";
     }
 }

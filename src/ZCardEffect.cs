@@ -131,8 +131,8 @@ public class ZCardEffect : MonoBehaviour
                 ZConsole.Write(string.Format("Новое сообщение: карта {0} будет {1}-й по счёту", card.GetComponent<ZCardRenderer>().CardData.shopName, 1.ToString()));
                 return;
             }
-            GameObject card1                = Zone.Deck.GO.transform.GetChild(randomCard).gameObject;
-            ZConsole.Write                           (string.Format("Новое сообщение: карта {0} будет {1}-й по счёту", card1.GetComponent<ZCardRenderer>().CardData.shopName, (randomCard+2).ToString()));
+            GameObject deckCard             = Zone.Deck.GO.transform.GetChild(randomCard).gameObject;
+            ZConsole.Write                           (string.Format("Новое сообщение: карта {0} будет {1}-й по счёту", deckCard.GetComponent<ZCardRenderer>().CardData.shopName, (randomCard+2).ToString()));
 		}
 	}
 

@@ -280,27 +280,27 @@ public class ZCardRenderer : MonoBehaviour
         canvas.GetComponent<Canvas>().sortingOrder = sortingOrder;
 
         // Mask.
-        float left = 0;
-        float right = 0;
-        float top = 0;
-        float buttom = 0;
+        float maskBottom = 0;
+        float maskTop = 0;
+        float labelBottom = 0;
+        float labelTop = 0;
         if (holderName == "Price") {
-            left = 0.75f;
-            right = 0;
-            top = -4;
-            buttom = 1;
+            maskBottom = 0.75f;
+            maskTop = 0;
+            labelBottom = -4;
+            labelTop = 1;
         } else if (holderName == "Action") {
-            left = 0;
-            right = 0.75f;
-            top = 1;
-            buttom = -4;
+            maskBottom = 0;
+            maskTop = 0.75f;
+            labelBottom = 1;
+            labelTop = -4;
         }
-        var mask = CreateAnImage("Mask", canvas.transform, 1, 1, 0, 0, left, right);
-        var maskMask = mask.AddComponent<Mask>();
-        maskMask.showMaskGraphic = false;
+        var mask = CreateAnImage("Mask", canvas.transform, 1, 1, 0, 0, maskBottom, maskTop);
+        var maskComponent = mask.AddComponent<Mask>();
+        maskComponent.showMaskGraphic = false;
 
         // Label frame.
-        var labelObj = CreateAnImage("Label", mask.transform, 0, 0, 0, 0, top, buttom);
+        var labelObj = CreateAnImage("Label", mask.transform, 0, 0, 0, 0, labelBottom, labelTop);
         labelObj.AddComponent<ZLabelAnimator>();
 
         var labelFrameObj = CreateAnImage("Frame", labelObj.transform, 1, 0.75f, 0, 0, 0, 0);
@@ -378,13 +378,13 @@ public class ZCardRenderer : MonoBehaviour
         var canvasGroupComponent = canvas.AddComponent<CanvasGroup>();
         canvas.AddComponent<ZTooltipAnimator>();
         canvasGroupComponent.alpha = 0.8f; // In Scene view need value below 1.
-        var tooltipLayerLayer = LayerMask.NameToLayer("TooltipLayer");
-        canvas.layer = tooltipLayerLayer;
+        var tooltipLayer = LayerMask.NameToLayer("TooltipLayer");
+        canvas.layer = tooltipLayer;
 
         var backgroundObj = CreateAnImage("Background", canvas.transform, 1, 0, 0, 0, 0, 0);
-        backgroundObj.layer = tooltipLayerLayer;
+        backgroundObj.layer = tooltipLayer;
 
-        GameObject nameObj = new GameObject { layer = tooltipLayerLayer };
+        GameObject nameObj = new GameObject { layer = tooltipLayer };
         nameObj.name = "Name";
         nameObj.transform.SetParent(canvas.transform);
         TextMeshProUGUI nameTmp = nameObj.AddComponent<TextMeshProUGUI>();
@@ -406,7 +406,7 @@ public class ZCardRenderer : MonoBehaviour
         nameRt.offsetMin = Vector2.zero;
         nameRt.offsetMax = Vector2.zero;
 
-        GameObject descObj = new GameObject { layer = tooltipLayerLayer };
+        GameObject descObj = new GameObject { layer = tooltipLayer };
         descObj.name = "Desc";
         descObj.transform.SetParent(canvas.transform);
         TextMeshProUGUI descTmp = descObj.AddComponent<TextMeshProUGUI>();

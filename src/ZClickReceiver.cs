@@ -10,19 +10,19 @@ public class ZClickReceiver : MonoBehaviour
             Physics.Raycast(Camera.main.ScreenPointToRay(Mouse.current.position.ReadValue()), out RaycastHit hit, 10) &&
             hit.transform == transform)
         {
-            Transform child = transform.parent;
-            Transform parent = child.parent;
-            Transform grandparent = parent.parent;
+            Transform cardPart = transform.parent;
+            Transform card = cardPart.parent;
+            Transform zoneT = card.parent;
 
-            ZCardAnimator cardAnimator = parent.GetComponent<ZCardAnimator>();
+            ZCardAnimator cardAnimator = card.GetComponent<ZCardAnimator>();
 
-            int price = parent.GetComponent<ZCardInstance>().Price;
+            int price = card.GetComponent<ZCardInstance>().Price;
 
-            GameObject zone = grandparent.gameObject;
+            GameObject zone = zoneT.gameObject;
 
             if (zone == Zone.ShopItems.GO)
             {
-                switch (child.name)
+                switch (cardPart.name)
                 {
                     case "Face":
                         // Toggle action label and return
@@ -36,10 +36,10 @@ public class ZClickReceiver : MonoBehaviour
                             cardAnimator.HideActionLabel();
 
                             // Remove card or do something with it in a new zone
-                            parent.gameObject.MoveTo(Zone.YourItems.GO);
+                            card.gameObject.MoveTo(Zone.YourItems.GO);
 
                             // Event for perks if owned
-                            parent.GetComponent<ZCardEffect>().OnCardAdded();
+                            card.GetComponent<ZCardEffect>().OnCardAdded();
                             ZEventHolder.OnPerkPurchased?.Invoke();
 
                             ZRunManager.IncreaseBudget(-price);
@@ -56,7 +56,7 @@ public class ZClickReceiver : MonoBehaviour
             }
             else if (zone == Zone.ShopRooms.GO)
             {
-                switch (child.name)
+                switch (cardPart.name)
                 {
                     case "Face":
                         // Toggle action label
@@ -71,7 +71,7 @@ public class ZClickReceiver : MonoBehaviour
                             cardAnimator.HideActionLabel();
 
                             // Remove card or do something with it in a new zone
-                            parent.gameObject.MoveTo(Zone.Bin.GO);
+                            card.gameObject.MoveTo(Zone.Bin.GO);
 
                             // Add a new chest to the end of the deck
                             ZRunDeckManager.AddAChest();
@@ -90,7 +90,7 @@ public class ZClickReceiver : MonoBehaviour
             }
             else if (zone == Zone.YourItems.GO)
             {
-                switch (child.name)
+                switch (cardPart.name)
                 {
                     case "Face":
                         // Toggle both labels and return
@@ -101,7 +101,7 @@ public class ZClickReceiver : MonoBehaviour
 
                         bool successfulSale = true;
 
-                        if(parent.GetComponent<ZCardRenderer>().CardData.shopName == "Рюкзак")
+                        if(card.GetComponent<ZCardRenderer>().CardData.shopName == "Рюкзак")
                         {
                             var cardCount = Zone.YourItems.GO.transform.childCount - 1;
                             var currentCapacity = Zone.YourItems.GO.GetComponent<ZSplineManager>().Capacity - 2;
@@ -111,7 +111,7 @@ public class ZClickReceiver : MonoBehaviour
                             if (successfulSale)
                         {
                             // Remove card or do something with it in a new zone
-                            parent.gameObject.MoveTo(Zone.Pool.GO);
+                            card.gameObject.MoveTo(Zone.Pool.GO);
 
                             // Sell the item on the spot
                             ZEventHolder.OnPerkSold?.Invoke();

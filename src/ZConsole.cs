@@ -7,9 +7,9 @@ public static class ZConsole
     /** Writes a message inside the UI console */
     public static void Write(string message)
     {
-        var bSG = GameObject.Find("BlackScreen").GetComponent<RectTransform>();
+        var blackScreen = GameObject.Find("BlackScreen").GetComponent<RectTransform>();
 
-        if (bSG.anchorMin.x < 0)
+        if (blackScreen.anchorMin.x < 0)
         {
             var ui = GameObject.Find("TextConsole");
             ui.GetComponent<TextMeshProUGUI>().text = message;

@@ -31,81 +31,81 @@ public class ZConsoleText : MonoBehaviour
     {
         if (value == 0) return;
         
-        string sing = null;
+        string message = null;
         if (value < 0)
         {
-            sing = "Макс. здоровье снижено на ";
+            message = "Макс. здоровье снижено на ";
         }
         else if (value > 0)
         {
-            sing = "Макс. здоровье повышено на ";
+            message = "Макс. здоровье повышено на ";
         }
 
-        string expression = System.Math.Abs(value).ToString("F1", System.Globalization.CultureInfo.InvariantCulture);
+        string amount = System.Math.Abs(value).ToString("F1", System.Globalization.CultureInfo.InvariantCulture);
 
-        sing = sing + expression + " ед.";
+        message = message + amount + " ед.";
 
-        ZConsole.Write(sing);
+        ZConsole.Write(message);
     }
 
     private void NewsAboutHealth(float value)
     {
         if (value == 0) return;
 
-        string sing = null;
+        string message = null;
         if (value < 0)
         {
-            sing = "Здоровье снижено на ";
+            message = "Здоровье снижено на ";
         }
         else if (value > 0)
         {
-            sing = "Здоровье повышено на ";
+            message = "Здоровье повышено на ";
         }
 
-        string expression = System.Math.Abs(value).ToString("F1", System.Globalization.CultureInfo.InvariantCulture);
+        string amount = System.Math.Abs(value).ToString("F1", System.Globalization.CultureInfo.InvariantCulture);
 
-        sing = sing + expression + " ед.";
+        message = message + amount + " ед.";
 
-        ZConsole.Write(sing);
+        ZConsole.Write(message);
     }
 
     private void NewsAboutBudget(int value)
     {
         if (value == 0) return;
 
-        string sing = null;
+        string message = null;
         if (value < 0)
         {
-            sing = "Потрачен";
+            message = "Потрачен";
         }
         else if (value > 0)
         {
-            sing = "Получен";
+            message = "Получен";
         }
 
         int number = System.Math.Abs(value);
         int lastDigit = number % 100 >= 11 && number % 100 <= 14 ? 0 : number % 10;
         if (lastDigit == 1)
         {
-            sing = sing + "а ";
+            message = message + "а ";
         }
         if (lastDigit != 1)
         {
-            sing = sing + "о ";
+            message = message + "о ";
         }
 
-        sing = sing + number.ToString() + " монет";
+        message = message + number.ToString() + " монет";
 
         if (lastDigit == 1)
         {
-            sing = sing + "а";
+            message = message + "а";
         }
         else if (lastDigit == 2 || lastDigit == 3 || lastDigit == 4)
         {
-            sing = sing + "ы";
+            message = message + "ы";
         }
 
-        ZConsole.Write(sing);
+        ZConsole.Write(message);
     }
 
     /** Fades the console in and then fades out after 4 seconds */

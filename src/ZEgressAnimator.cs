@@ -279,38 +279,38 @@ public class ZEgressAnimator : MonoBehaviour
 
         ChangeSpriteOfShotgunTo(index++);
 
-        WaitForSeconds dur1 = new WaitForSeconds(0.1f);
+        WaitForSeconds waitForTenthOfSec = new WaitForSeconds(0.1f);
 
-        yield return dur1;
+        yield return waitForTenthOfSec;
         ChangeSpriteOfShotgunTo(index++);
 
-        yield return dur1;
+        yield return waitForTenthOfSec;
         ChangeSpriteOfShotgunTo(index++);
 
-        WaitForSeconds dur2 = new WaitForSeconds(0.25f);
+        WaitForSeconds waitForQuarterOfSec = new WaitForSeconds(0.25f);
 
-        yield return dur2;
+        yield return waitForQuarterOfSec;
         ChangeSpriteOfShotgunTo(index++);
 
-        yield return dur2;
+        yield return waitForQuarterOfSec;
         ChangeSpriteOfShotgunTo(index++);
 
-        yield return dur2;
+        yield return waitForQuarterOfSec;
         ChangeSpriteOfShotgunTo(index++);
 
-        yield return dur2;
+        yield return waitForQuarterOfSec;
         ChangeSpriteOfShotgunTo(index++);
 
-        yield return dur2;
+        yield return waitForQuarterOfSec;
         ChangeSpriteOfShotgunTo(index++);
 
-        yield return dur2;
+        yield return waitForQuarterOfSec;
         ChangeSpriteOfShotgunTo(index++);
 
-        yield return dur2;
+        yield return waitForQuarterOfSec;
         ChangeSpriteOfShotgunTo(index++);
 
-        yield return dur2;
+        yield return waitForQuarterOfSec;
         ChangeSpriteOfShotgunTo(1);
     }
 

@@ -7,13 +7,13 @@ public class ZFaceAnimator : MonoBehaviour
 {
     public void SetShopVersion()
     {
-        Transform centerT = transform.GetChild(0);
+        Transform maskT = transform.GetChild(0);
 
-        Image illustrationImage = centerT.GetChild(2).GetComponent<Image>();
-        TextMeshProUGUI nameText = centerT.GetChild(3).GetComponent<TextMeshProUGUI>();
+        Image illustrationImage = maskT.GetChild(2).GetComponent<Image>();
+        TextMeshProUGUI nameText = maskT.GetChild(3).GetComponent<TextMeshProUGUI>();
 
-        ZCardData cd = transform.parent.parent.GetComponent<ZCardRenderer>().CardData;
-        illustrationImage.sprite = cd.illustration;
-        nameText.text = cd.shopName;
+        ZCardData cardData = transform.parent.parent.GetComponent<ZCardRenderer>().CardData;
+        illustrationImage.sprite = cardData.illustration;
+        nameText.text = cardData.shopName;
     }
 }

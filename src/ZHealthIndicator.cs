@@ -17,18 +17,18 @@ public class ZHealthIndicator : MonoBehaviour
 
     private void UpdateValue(float value)
     {
-        TextMeshProUGUI _text = GetComponent<TextMeshProUGUI>();
+        TextMeshProUGUI text = GetComponent<TextMeshProUGUI>();
 
         string health = ZRunManager.Health.ToString("F1", CultureInfo.InvariantCulture);
-        string _maxHealth = ZRunManager.MaxHealth.ToString("F1", CultureInfo.InvariantCulture);
+        string maxHealth = ZRunManager.MaxHealth.ToString("F1", CultureInfo.InvariantCulture);
 
         if (ZMetaManager.Tutorial_Phase == ZMetaManager.TutorialPhase.Finished)
         {
-            _text.text = $"{health}/{_maxHealth}";
+            text.text = $"{health}/{maxHealth}";
         }
         else
         {
-            _text.text = $"{health}/{_maxHealth}\n(здоровье)";
+            text.text = $"{health}/{maxHealth}\n(здоровье)";
         }
     }
 }

@@ -24,10 +24,10 @@ public class ZInitializer : MonoBehaviour
 
     void Start()
     {
-        StartCoroutine(LFG());
+        StartCoroutine(Initialize());
     }
 
-    IEnumerator LFG()
+    IEnumerator Initialize()
     {
         SelfInitialization();
 

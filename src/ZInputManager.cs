@@ -26,7 +26,7 @@ public class ZInputManager : MonoBehaviour
     private GameObject[] viewSpinHolders;
     private int numberOfCurrentViewSpinHolder;
 
-    private ZDealer brainOfDealerInstance;
+    private ZDealer dealer;
     [SerializeField] private Transform buttonEffectsT;
     private ZButtonEffects buttonEffects;
 
@@ -55,7 +55,7 @@ public class ZInputManager : MonoBehaviour
 
     private void Start()
     {
-        brainOfDealerInstance = dealerInstance.GetComponent<ZDealer>();
+        dealer = dealerInstance.GetComponent<ZDealer>();
         buttonEffects = buttonEffectsT.GetComponent<ZButtonEffects>();
     }
 
@@ -162,7 +162,7 @@ public class ZInputManager : MonoBehaviour
     }
     public void Open()
     {
-        StartCoroutine(brainOfDealerInstance.EatACard(handContents));
+        StartCoroutine(dealer.EatACard(handContents));
 
         playerState = PlayerState.Door;
     }

@@ -50,23 +50,23 @@ public static class ZPoolManager
         }
         if(ZRunManager.NumberOfPassedRounds == 1 && Zone.ShopItems.GO.transform.childCount == 1)
         {
-            bool thereIsKey = false;
+            bool thereIsPager = false;
             for (int i = 0; i < dispenserT.childCount; i++)
             {
                 if (dispenserT.GetChild(i).GetComponent<ZCardRenderer>().CardData.shopName == "Пэйджер")
                 {
-                    thereIsKey = true;
+                    thereIsPager = true;
                     childIndex = i;
                     break;
                 }
             }
-            if (!thereIsKey)
+            if (!thereIsPager)
             {
                 for (int i = 0; i < poolT.childCount; i++)
                 {
                     if (poolT.GetChild(i).GetComponent<ZCardRenderer>().CardData.shopName == "Пэйджер")
                     {
-                        thereIsKey = true;
+                        thereIsPager = true;
                         poolT.GetChild(i).gameObject.MoveTo(Zone.Dispenser.GO);
                         childIndex = 0;
                         break;

@@ -5,13 +5,13 @@ public class ZPriceLabelOfCard : MonoBehaviour
 {
     private void OnEnable()
     {
-        ZEventHolder.OnCardPriceChanged += Method;
+        ZEventHolder.OnCardPriceChanged += UpdatePrice;
     }
     private void OnDisable()
     {
-        ZEventHolder.OnCardPriceChanged -= Method;
+        ZEventHolder.OnCardPriceChanged -= UpdatePrice;
     }
-    private void Method(GameObject go, int value)
+    private void UpdatePrice(GameObject go, int value)
     {
         if (transform.parent.parent.parent.parent.parent.parent.gameObject == go)
         {

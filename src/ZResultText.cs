@@ -6,7 +6,7 @@ public class ZResultText : ZRoundCounter
 
         UpdateText(GetPassedRoundsText(RoundNumber));
     }
-    public string GetPassedRoundsText(int x)
+    public string GetPassedRoundsText(int passedRounds)
     {
         if (ZMetaManager.Tutorial_Phase == ZMetaManager.TutorialPhase.Started)
         {
@@ -14,28 +14,28 @@ public class ZResultText : ZRoundCounter
         }
         else
         {
-            string text1 = "КОНЕЦ ИГРЫ" + "\n" + "\n" + "Пройден";
-            string text2;
-            if(x % 100 >= 11 && x % 100 <= 14)
+            string prefix = "КОНЕЦ ИГРЫ" + "\n" + "\n" + "Пройден";
+            string text;
+            if(passedRounds % 100 >= 11 && passedRounds % 100 <= 14)
             {
-                text2 = text1 + string.Format("о {0} раундов", x);
-                return text2;
+                text = prefix + string.Format("о {0} раундов", passedRounds);
+                return text;
             }
-            switch (x % 10)
+            switch (passedRounds % 10)
             {
                 case 1:
-                    text2 = text1 + string.Format(" {0} раунд", x);
+                    text = prefix + string.Format(" {0} раунд", passedRounds);
                     break;
                 case 2:
                 case 3:
                 case 4:
-                    text2 = text1 + string.Format("о {0} раунда", x);
+                    text = prefix + string.Format("о {0} раунда", passedRounds);
                     break;
                 default:
-                    text2 = text1 + string.Format("о {0} раундов", x);
+                    text = prefix + string.Format("о {0} раундов", passedRounds);
                     break;
             }
-            return text2;
+            return text;
         }
     }
 }

@@ -28,14 +28,14 @@ public class ZTooltipAnimator : MonoBehaviour
         float valueInFractionsOfScreenHeightMax = 0.84f; 
         
         int offsetYFromCenterOfTheZoneInMaxZoom = 0;
-        float anotherOffsetYFromCenterOfTheZoneInMaxZoom = valueInFractionsOfScreenHeightMax * 1.2f;
+        float offsetYFromCenterOfTheZoneInMinZoom = valueInFractionsOfScreenHeightMax * 1.2f;
         
-        if (!isItTheTopTooltip) anotherOffsetYFromCenterOfTheZoneInMaxZoom *= -1;
+        if (!isItTheTopTooltip) offsetYFromCenterOfTheZoneInMinZoom *= -1;
         
         
         float offsetY = Mathf.Lerp(
             offsetYFromCenterOfTheZoneInMaxZoom,
-            anotherOffsetYFromCenterOfTheZoneInMaxZoom, 
+            offsetYFromCenterOfTheZoneInMinZoom, 
             fractionsNearToBirdEyeView);
 
 
@@ -55,12 +55,12 @@ public class ZTooltipAnimator : MonoBehaviour
             offsetZ);
 
         
-        int skewXAngle= -60; 
-        int anotherSkewXAngle = 0;
+        int skewXAngleInMaxZoom= -60; 
+        int skewXAngleInMinZoom = 0;
 
         float skewX = Mathf.Lerp(
-            skewXAngle,
-            anotherSkewXAngle,
+            skewXAngleInMaxZoom,
+            skewXAngleInMinZoom,
             fractionsNearToBirdEyeView);
 
         
@@ -70,16 +70,16 @@ public class ZTooltipAnimator : MonoBehaviour
             transform.localRotation.eulerAngles.z);
         
         
-        Color colorTextWhite = ZColor.TextWhite;
-        Color colorBG = new Color(0f, 0f, 0f, 0.9f);
+        Color textColorInMaxZoom = ZColor.TextWhite;
+        Color bgColorInMaxZoom = new Color(0f, 0f, 0f, 0.9f);
         
-        Color anotherColorTextWhite = ZColor.TextWhite;
-        Color anotherColorBG = new Color(0f, 0f, 0f, 1f);
+        Color textColorInMinZoom = ZColor.TextWhite;
+        Color bgColorInMinZoom = new Color(0f, 0f, 0f, 1f);
         
-        Color colorLerpColor = Color.Lerp(colorBG, anotherColorBG, fractionsNearToBirdEyeView);
-        Color textLerpColor = Color.Lerp(colorTextWhite, anotherColorTextWhite, fractionsNearToBirdEyeView);
+        Color bgLerpColor = Color.Lerp(bgColorInMaxZoom, bgColorInMinZoom, fractionsNearToBirdEyeView);
+        Color textLerpColor = Color.Lerp(textColorInMaxZoom, textColorInMinZoom, fractionsNearToBirdEyeView);
         
-        transform.GetChild(0).GetComponent<Image>().color = colorLerpColor;
+        transform.GetChild(0).GetComponent<Image>().color = bgLerpColor;
         transform.GetChild(1).GetComponent<TextMeshProUGUI>().color = textLerpColor;
         transform.GetChild(2).GetComponent<TextMeshProUGUI>().color = textLerpColor;
     }

@@ -25,8 +25,8 @@ public class ZViewMover : MonoBehaviour
         fullDeckMinZoom = transform.GetChild(5);
         
         float xCenter = ZLayoutInitializer.CamPosX;
-        float yFD = ZLayoutInitializer.FullDeckPosY;
-        float yReg = ZLayoutInitializer.BirdEyePosY; 
+        float yFullDeck = ZLayoutInitializer.FullDeckPosY;
+        float yBirdEye = ZLayoutInitializer.BirdEyePosY; 
 
         Vector3 rotAngles = new Vector3(120f, 0, 0);
 
@@ -54,20 +54,20 @@ public class ZViewMover : MonoBehaviour
 
         float neededOffsetToFittheCards = 0.4f;
         
-        float yUCFF = GetYOfMaxZoom(yMinOffsetFromMostBottomZone, zDist, rotAngles.x, range + neededOffsetToFittheCards*2);
-        float zUCFF = GetZOfMaxZoom(yMinOffsetFromMostBottomZone, zDist, rotAngles.x, range + neededOffsetToFittheCards*2);
-        HandFaceUpSpin = new ZZoneMover.Spin(new Vector3(0, yUCFF, zUCFF), rotAngles);
+        float yHandFaceUp = GetYOfMaxZoom(yMinOffsetFromMostBottomZone, zDist, rotAngles.x, range + neededOffsetToFittheCards*2);
+        float zHandFaceUp = GetZOfMaxZoom(yMinOffsetFromMostBottomZone, zDist, rotAngles.x, range + neededOffsetToFittheCards*2);
+        HandFaceUpSpin = new ZZoneMover.Spin(new Vector3(0, yHandFaceUp, zHandFaceUp), rotAngles);
         
         
         rotAngles = new Vector3(-180, 0, 0);
-        birdEyeMaxZoom.position = new Vector3(xCenter, yReg, 2);
+        birdEyeMaxZoom.position = new Vector3(xCenter, yBirdEye, 2);
         birdEyeMaxZoom.rotation = Quaternion.Euler(rotAngles);  
-        birdEyeMinZoom.position = new Vector3(xCenter, yReg, 4); 
+        birdEyeMinZoom.position = new Vector3(xCenter, yBirdEye, 4); 
         birdEyeMinZoom.rotation = Quaternion.Euler(rotAngles);
         
-        fullDeckMaxZoom.position = new Vector3(xCenter, yFD, 2);
+        fullDeckMaxZoom.position = new Vector3(xCenter, yFullDeck, 2);
         fullDeckMaxZoom.rotation = Quaternion.Euler(rotAngles);
-        fullDeckMinZoom.position = new Vector3(xCenter, yFD, 4); 
+        fullDeckMinZoom.position = new Vector3(xCenter, yFullDeck, 4); 
         fullDeckMinZoom.rotation = Quaternion.Euler(rotAngles);
     }
     

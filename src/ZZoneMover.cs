@@ -49,23 +49,23 @@ public class ZZoneMover : MonoBehaviour
         
         
         
-        Spin v = ZViewMover.HandFaceUpSpin;
+        Spin handFaceUpSpin = ZViewMover.HandFaceUpSpin;
         
         handBackUpSpin = new ZZoneMover.Spin(
-                v.pos,
+                handFaceUpSpin.pos,
                 new Vector3(
-                    -v.rot.x,
-                    v.rot.y + 180,
-                    v.rot.z));
+                    -handFaceUpSpin.rot.x,
+                    handFaceUpSpin.rot.y + 180,
+                    handFaceUpSpin.rot.z));
         
-        UpdateSplineKnots(Zone.HandBackUp.GO, v.pos);
-        SetRotation(Zone.HandBackUp.GO, -v.rot.x, v.rot.y+180, v.rot.z);
+        UpdateSplineKnots(Zone.HandBackUp.GO, handFaceUpSpin.pos);
+        SetRotation(Zone.HandBackUp.GO, -handFaceUpSpin.rot.x, handFaceUpSpin.rot.y+180, handFaceUpSpin.rot.z);
         
-        UpdateSplineKnots(Zone.HandFaceUp.GO, v.pos);
-        SetRotation(Zone.HandFaceUp.GO, v.rot.x, v.rot.y, v.rot.z);
+        UpdateSplineKnots(Zone.HandFaceUp.GO, handFaceUpSpin.pos);
+        SetRotation(Zone.HandFaceUp.GO, handFaceUpSpin.rot.x, handFaceUpSpin.rot.y, handFaceUpSpin.rot.z);
         
-        UpdateSplineKnots(Zone.HandThirdSideUp.GO, v.pos);
-        SetRotation(Zone.HandThirdSideUp.GO, -v.rot.x, v.rot.y+180, v.rot.z);
+        UpdateSplineKnots(Zone.HandThirdSideUp.GO, handFaceUpSpin.pos);
+        SetRotation(Zone.HandThirdSideUp.GO, -handFaceUpSpin.rot.x, handFaceUpSpin.rot.y+180, handFaceUpSpin.rot.z);
         
         
         
