@@ -66,12 +66,10 @@ public class ZCardRenderer : MonoBehaviour
         }
 
         var maskOrig = Resources.Load<Sprite>("My/Sprites/CardShape");
-        var frame = frameSprite;
-        var back = backSprite;
 
-        CreateABack(0.01f, sortingOrder, "Back", 180, maskOrig, back, "");
-        CreateAFace(-0.01f, sortingOrder, "Face", 0, 0, maskOrig, art, frame, cardName);
-        CreateAFace(0.01f, sortingOrder, "ThirdSide", cardThickness, 180, maskOrig, cardData.illustration, frame, cardName).SetActive(false);
+        CreateABack(0.01f, sortingOrder, "Back", 180, maskOrig, backSprite, "");
+        CreateAFace(-0.01f, sortingOrder, "Face", 0, 0, maskOrig, art, frameSprite, cardName);
+        CreateAFace(0.01f, sortingOrder, "ThirdSide", cardThickness, 180, maskOrig, cardData.illustration, frameSprite, cardName).SetActive(false);
         CreateALabel(0.01f, sortingOrder, "Price", 0, cardData.price);
         CreateALabel(0.01f, sortingOrder, "Action", 0, 0);
         CreateATooltip("Tooltip", 0, cardData.shopName, cardData.description).GetComponent<CanvasGroup>().alpha = 0;
@@ -80,12 +78,6 @@ public class ZCardRenderer : MonoBehaviour
 
     GameObject CreateABack(float quadZ, int sortingOrder, string holderName, int yRotation, Sprite mask, Sprite sprite, string cardName)
     {
-        // Из-за этих значения нужно будет пересмотреть её назначение.
-        float cardWidth = 2.5f;
-        float cardHeight = 3.5f;
-        float pixel = 1f / (cardWidth * 12);
-        float vPixel = 1f / (cardHeight * 12);
-
         var holder = new GameObject(holderName);
         holder.transform.SetParent(transform);
         holder.transform.localPosition = Vector3.zero;
@@ -116,11 +108,6 @@ public class ZCardRenderer : MonoBehaviour
 
     GameObject CreateAnEgressFace(float quadZ, int sortingOrder, string holderName, float z, int yRotation, Sprite mask, Sprite frame)
     {
-        float cardWidth = 2.5f;
-        float cardHeight = 3.5f;
-        float pixel = 1f / (cardWidth * 12);
-        float vPixel = 1f / (cardHeight * 12);
-
         var holder = new GameObject(holderName);
         holder.transform.SetParent(transform);
         holder.transform.localPosition = new Vector3(0, 0, z);
@@ -150,11 +137,6 @@ public class ZCardRenderer : MonoBehaviour
 
     GameObject CreateAStardogCanvas(int sortingOrder, string holderName, float z, int yRotation, Sprite stardog)
     {
-        float cardWidth = 2.5f;
-        float cardHeight = 3.5f;
-        float pixel = 1f / (cardWidth * 12);
-        float vPixel = 1f / (cardHeight * 12);
-
         GameObject canvas = CreateACanvas(transform, 0.6f, 0.84f);
         canvas.name = holderName;
         canvas.transform.localPosition = new Vector3(0, 0, z);
@@ -177,11 +159,6 @@ public class ZCardRenderer : MonoBehaviour
 
     GameObject CreateAFace(float quadZ, int sortingOrder, string holderName, float z, int yRotation, Sprite mask, Sprite art, Sprite frame, string cardName)
     {
-        float cardWidth = 2.5f;
-        float cardHeight = 3.5f;
-        float pixel = 1f / (cardWidth * 12);
-        float vPixel = 1f / (cardHeight * 12);
-
         var holder = new GameObject(holderName);
         holder.transform.SetParent(transform);
         holder.transform.localPosition = new Vector3(0, 0, z);
@@ -368,11 +345,6 @@ public class ZCardRenderer : MonoBehaviour
     }
 
     GameObject CreateATooltip(string holderName, int yRotation, string cardName, string description) {
-        float cardWidth = 2.5f;
-        float cardHeight = 3.5f;
-        float pixel = 1f / (cardWidth * 12);
-        float vPixel = 1f / (cardHeight * 12);
-
         var canvas = CreateACanvas(transform, 0.6f, 0.84f);
         canvas.name = holderName;
         var canvasGroupComponent = canvas.AddComponent<CanvasGroup>();

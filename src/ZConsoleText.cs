@@ -130,7 +130,7 @@ public class ZConsoleText : MonoBehaviour
         text.DOKill();
 
         bg.DOFade(0, 0);
-        ((Graphic)text).DOFade(0, 0);
+        text.DOFade(0, 0);
     }
     
     private IEnumerator FadeIt()
@@ -142,11 +142,11 @@ public class ZConsoleText : MonoBehaviour
         text.DOKill();
 
         bg.DOFade(1f, 0.50f);
-        ((Graphic)text).DOFade(1f, 0.50f);
+        text.DOFade(1f, 0.50f);
         
         yield return new WaitForSeconds(4f);
         
         bg.DOFade(0, 2f);
-        ((Graphic)text).DOFade(0, 2f);
+        text.DOFade(0, 2f);
     }
 }

@@ -57,9 +57,7 @@ public class ZEgressAnimator : MonoBehaviour
     void Initialize()
     {
         data = (ZEgressData)GetComponent<ZCardRenderer>().CardData;
-        int i = 1;
-
-        Transform backT = transform.GetChild(0).GetChild(0).GetChild(0).GetChild(i++);
+        Transform backT = transform.GetChild(0).GetChild(0).GetChild(0).GetChild(1);
         doorImage = backT.GetComponent<Image>();
 
         stardog = transform.GetChild(2);
@@ -69,8 +67,7 @@ public class ZEgressAnimator : MonoBehaviour
 
         shotgun = GameObject.Find("Shotgun").transform;
 
-        Transform shotgunImageT = GameObject.Find("Shotgun").transform;
-        shotgunImage = shotgunImageT.GetComponent<Image>();
+        shotgunImage = shotgun.GetComponent<Image>();
 
         waitFor1Sec = new WaitForSeconds(1);
         initialPosOfDog = stardog.position;
@@ -404,8 +401,8 @@ public class ZEgressAnimator : MonoBehaviour
 
         RectTransform rectTransform = shotgun.GetComponent<RectTransform>();
 
-        Vector2 startMin = new Vector2(rectTransform.anchorMin.x, rectTransform.anchorMin.y);
-        Vector2 startMax = new Vector2(rectTransform.anchorMax.x, rectTransform.anchorMax.y);
+        Vector2 startMin = rectTransform.anchorMin;
+        Vector2 startMax = rectTransform.anchorMax;
         Vector2 endMin = anchorMin;
         Vector2 endMax = anchorMax;
 

@@ -13,11 +13,8 @@ public class ZGameObjectMover : MonoBehaviour
 
     public void UpdateSpin(GameObject spinHolder)
     {
-        Vector3 pos = spinHolder.transform.position;
-        Quaternion rot = spinHolder.transform.rotation;
-
-        targetPos = pos;
-        targetRot = rot;
+        targetPos = spinHolder.transform.position;
+        targetRot = spinHolder.transform.rotation;
 
         isMoving = true;
         isRotating = true;
@@ -25,9 +22,7 @@ public class ZGameObjectMover : MonoBehaviour
 
     public void UpdateRotation(GameObject rotationHolder)
     {
-        Quaternion rot = rotationHolder.transform.rotation;
-
-        targetRot = rot;
+        targetRot = rotationHolder.transform.rotation;
 
         isRotating = true;
     }

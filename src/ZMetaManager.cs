@@ -15,7 +15,7 @@ public static class ZMetaManager
 
     public static void NextLesson()
     {
-        tutorialPhase = (TutorialPhase) tutorialPhase + 1;
+        tutorialPhase = tutorialPhase + 1;
         Debug.Log(tutorialPhase);
     }
 

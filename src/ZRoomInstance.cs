@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 public class ZRoomInstance : ZCardInstance
@@ -11,12 +10,7 @@ public class ZRoomInstance : ZCardInstance
         IncreasePrice(-Price + roomData.price);
         if(roomData.unrevealedIllustrations.Count > 0)
         {
-            List<Sprite> unrevealedIllustrations = new List<Sprite>();
-            foreach (Sprite item in roomData.unrevealedIllustrations)
-            {
-                unrevealedIllustrations.Add(item);
-            }
-            illustration = unrevealedIllustrations[Random.Range(0, unrevealedIllustrations.Count)];
+            illustration = roomData.unrevealedIllustrations[Random.Range(0, roomData.unrevealedIllustrations.Count)];
         }
         else
         {

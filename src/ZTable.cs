@@ -15,11 +15,11 @@ public class ZTable : MonoBehaviour
         canvas.AddComponent<CanvasGroup>();
 
         GameObject tableImageObject = CreateAnImage("TableImage", canvas.transform, 1f, 1f, 0, 0, 0, 0);
-        Image tableImage = tableImageObject.GetComponent<Image>() as Image;
+        Image tableImage = tableImageObject.GetComponent<Image>();
         tableImage.sprite = Resources.Load<Sprite>("My/Sprites/Table");
 
         GameObject vignetteObject = CreateAnImage("VignetteImage", canvas.transform, 1f, 1f, 0, 0, 0, 0);
-        Image vignette = vignetteObject.GetComponent<Image>() as Image;
+        Image vignette = vignetteObject.GetComponent<Image>();
         vignette.sprite = Resources.Load<Sprite>("My/Sprites/Vignette");
         
         SetLayerRecursively(gameObject, 7);

@@ -24,9 +24,7 @@ public class ZZoomSlider : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 
     public float GetValue()
     {
-        Slider slider = GetComponent<Slider>();
-        float value = slider.value;
-        return 1f - value;
+        return 1f - GetComponent<Slider>().value;
     }
 
 
