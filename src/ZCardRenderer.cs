@@ -211,7 +211,7 @@ public class ZCardRenderer : MonoBehaviour
         nameTmp.alignment = TextAlignmentOptions.Center;
         nameTmp.enableAutoSizing = true;
         nameTmp.fontSizeMin = 0;
-        nameTmp.fontSizeMax = 65535;
+        nameTmp.fontSizeMax = ushort.MaxValue;
         TMP_FontAsset font = Resources.Load<TMP_FontAsset>("My/Fonts/OldNewspaperTypes");
         nameTmp.font = font;
         RectTransform rt = textObj.GetComponent<RectTransform>();
@@ -331,7 +331,7 @@ public class ZCardRenderer : MonoBehaviour
 
         text.enableAutoSizing = true;
         text.fontSizeMin = 0;
-        text.fontSizeMax = 65535;
+        text.fontSizeMax = ushort.MaxValue;
         TMP_FontAsset font = Resources.Load<TMP_FontAsset>("My/Fonts/OldNewspaperTypes");
         text.font = font;
         RectTransform rt = textObj.GetComponent<RectTransform>();
@@ -368,7 +368,7 @@ public class ZCardRenderer : MonoBehaviour
         nameTmp.alignment = TextAlignmentOptions.Center;
         nameTmp.enableAutoSizing = true;
         nameTmp.fontSizeMin = 0;
-        nameTmp.fontSizeMax = 65535;
+        nameTmp.fontSizeMax = ushort.MaxValue;
         TMP_FontAsset font = Resources.Load<TMP_FontAsset>("My/Fonts/OldNewspaperTypes");
         nameTmp.font = font;
         RectTransform nameRt = nameObj.GetComponent<RectTransform>();
@@ -390,7 +390,7 @@ public class ZCardRenderer : MonoBehaviour
         descTmp.alignment = TextAlignmentOptions.Center;
         descTmp.enableAutoSizing = true;
         descTmp.fontSizeMin = 0;
-        descTmp.fontSizeMax = 65535;
+        descTmp.fontSizeMax = ushort.MaxValue;
         descTmp.font = font;
         RectTransform descRt = descObj.GetComponent<RectTransform>();
         descRt.anchorMin = new Vector2(0, 0);

@@ -66,7 +66,7 @@ public class ZZoneNames : MonoBehaviour
         text.alignment = TextAlignmentOptions.Center;
         text.enableAutoSizing = true;
         text.fontSizeMin = 0;
-        text.fontSizeMax = 65535;
+        text.fontSizeMax = ushort.MaxValue;
 
         TMP_FontAsset newFont = Resources.Load<TMP_FontAsset>("My/Fonts/OldNewspaperTypes");
         text.font = newFont;
