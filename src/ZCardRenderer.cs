@@ -294,12 +294,12 @@ public class ZCardRenderer : MonoBehaviour
             float priceIconWidth = priceIcon.rect.width;
             float priceIconHeight = priceIcon.rect.height;
             float priceIconAspectRatio = priceIconWidth / priceIconHeight;
-            float priceIconScaleStep1 = convertedTextWidthToHeight * priceIconAspectRatio;
-            var priceIconObj = CreateAnImage("BudgetIcon", labelObj.transform, 1, 1, pixel * 2, 1 - pixel*2 - priceIconScaleStep1, 0.75f + vPixel, vPixel * 2);
+            float priceIconWidthInLabel = convertedTextWidthToHeight * priceIconAspectRatio;
+            var priceIconObj = CreateAnImage("BudgetIcon", labelObj.transform, 1, 1, pixel * 2, 1 - pixel*2 - priceIconWidthInLabel, 0.75f + vPixel, vPixel * 2);
             var priceIconImage = priceIconObj.GetComponent<Image>();
             priceIconImage.sprite = priceIcon;
 
-            textContainer = CreateAnImage("TextContainer", labelObj.transform, 0, 0, pixel * 2 + priceIconScaleStep1, pixel*2, 0.75f + vPixel, vPixel * 2);            
+            textContainer = CreateAnImage("TextContainer", labelObj.transform, 0, 0, pixel * 2 + priceIconWidthInLabel, pixel*2, 0.75f + vPixel, vPixel * 2);            
         }
         if (holderName == "Action") {
             textContainer = CreateAnImage("Text Container", labelObj.transform, 0, 0, pixel * 2, pixel*2, vPixel * 2, 0.75f + vPixel);
