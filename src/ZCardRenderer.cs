@@ -29,7 +29,6 @@ public class ZCardRenderer : MonoBehaviour
         int itemSortingOrder = 0;
         int roomSortingOrder = 10;
         int egressSortingOrder = 20;
-        int stardogSortingOrder = 30;
 
         // Выход - это карта исхода.
         if (cardData is ZEgressData egressData)
